@@ -1,0 +1,23 @@
+namespace Jalrano.WXWork
+{
+    /// <summary>
+    /// 全局配置
+    /// </summary>
+    public class STConfig
+    {
+        /// <summary>
+        /// 企业微信应用配置
+        /// </summary>
+        public static WorkConfig WorkConfig { get; set; }
+    }
+
+    /// <summary>
+    /// 企业微信应用配置
+    /// </summary>
+    public class WorkConfig
+    {
+        public string CorpId { get; set; }
+
+        public string CorpSecret { get; set; }
+    }
+}
