@@ -30,7 +30,7 @@ namespace Jalrano.WXWork
                 throw new ArgumentException($" corpsecret is null ");
             }
 
-            var client = new RestClient($"https://qyapi.weixin.qq.com/cgi-bin/gettoken?corpid={corpid}&corpsecret={corpsecret}");
+            var client = new RestClient($"{STConfig.BaseUrl}gettoken?corpid={corpid}&corpsecret={corpsecret}");
             client.Timeout = -1;
             var request = new RestRequest(Method.POST);
             var response = client.Execute(request);

@@ -21,7 +21,7 @@ namespace Jalrano.WXWork
         /// <summary>
         /// Every call goes to this host except the token request, which builds its own full URL.
         /// </summary>
-        private const string BaseUrl = "https://qyapi.weixin.qq.com/cgi-bin/";
+        private static string BaseUrl => STConfig.BaseUrl;
 
         public WXWorkClientApi(string accessToken)
         {

@@ -39,18 +39,20 @@ namespace WXWork.Tests
             Assert.Throws<FormatException>(() => UnixTimeUtil.UnixToDt("soon"));
         }
 
+        private static readonly string[] Seeds = { "0123456789", "abcdefghijklmnopqrstuvwxyz", "ABCDEFGHIJKLMNOPQRSTUVWXYZ", "@%#!*" };
+
         [Theory]
-        [InlineData(0, "0123456789", "0123456789")]
-        [InlineData(1, "0123456789", "0123456789")]
-        [InlineData(2, "0123456789abcdefghijklmnopqrstuvwxyz", "abcdefghijklmnopqrstuvwxyz")]
-        [InlineData(3, "0123456789abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ", "ABCDEFGHIJKLMNOPQRSTUVWXYZ")]
-        [InlineData(4, "0123456789abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ@%#!*", "@%#!*")]
-        public void CreateCodeDrawsFromTheGradesAlphabet(int grade, string alphabet, string added)
+        [InlineData(0, 1)]
+        [InlineData(1, 1)]
+        [InlineData(2, 2)]
+        [InlineData(3, 3)]
+        [InlineData(4, 4)]
+        public void CreateCodeDrawsFromTheGradesAlphabet(int grade, int seeds)
         {
             var code = RandomCode.CreateCode(400, grade);
             Assert.Equal(400, code.Length);
-            Assert.All(code, c => Assert.Contains(c, alphabet));
-            Assert.Contains(code, c => added.Contains(c));
+            Assert.All(code, c => Assert.Contains(c, string.Concat(Seeds.Take(seeds))));
+            Assert.Contains(code, c => Seeds[seeds - 1].Contains(c));
         }
 
         [Fact]
