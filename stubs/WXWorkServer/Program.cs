@@ -149,7 +149,11 @@ object Handle(string path, Func<string, string?> query, JsonObject body, byte[]?
         }
         case "tag/list":
             return Ok(new() { ["taglist"] = Array(tags.Select(t => Pick(t!, "tagid", "tagname"))) });
-        case var _ when path.StartsWith("tag/"):
+        case "tag/get":
+        case "tag/update":
+        case "tag/delete":
+        case "tag/addtagusers":
+        case "tag/deltagusers":
         {
             var tag = Find(tags, "tagid", (int?)body["tagid"] ?? int.Parse(query("tagid") ?? "0"));
             if (tag == null)
