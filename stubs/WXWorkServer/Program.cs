@@ -93,9 +93,13 @@ object Handle(string path, Func<string, string?> query, JsonObject body, byte[]?
 {
     if (path == "gettoken")
     {
-        if (query("corpid") != (string?)corp["corpid"] || query("corpsecret") != (string?)corp["corpsecret"])
+        if (query("corpid") != (string?)corp["corpid"])
         {
-            return Err(query("corpid") != (string?)corp["corpid"] ? 40013 : 40001);
+            return Err(40013);
+        }
+        if (query("corpsecret") != (string?)corp["corpsecret"])
+        {
+            return Err(40001);
         }
         var token = NewId();
         tokens.Add(token);
@@ -266,13 +270,13 @@ object Handle(string path, Func<string, string?> query, JsonObject body, byte[]?
         case "externalcontact/mark_tag":
         {
             var follow = Find(Find(externals, "external_userid", body["external_userid"])!["follow_user"]!.AsArray(), "userid", body["userid"])!;
-            var known = CorpTags().Select(t => (string)t["id"]!);
-            if (!Values<string>(body["add_tag"]).All(known.Contains))
+            var (known, adding) = (CorpTags().Select(t => (string)t["id"]!), Values<string>(body["add_tag"]));
+            if (!adding.All(known.Contains))
             {
                 return Err(40068);
             }
             var marked = follow["tags"] as JsonArray ?? (JsonArray)(follow["tags"] = new JsonArray());
-            Values<string>(body["add_tag"]).ForEach(t => Toggle(marked, t, true));
+            adding.ForEach(t => Toggle(marked, t, true));
             Values<string>(body["remove_tag"]).ForEach(t => Toggle(marked, t, false));
             return Ok();
         }
