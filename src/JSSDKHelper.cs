@@ -31,12 +31,12 @@ namespace Jalrano.WXWork
                 Corpid = corpId,
                 Agentid = agentId,
                 NonceStr = RandomCode.CreateCode(16,3),
-                TimeStamp = UnixTimeUtil.DtToUnix(DateTime.Now,2)
+                TimeStamp = UnixTimeUtil.DtToUnix(DateTime.Now)
             };
             // The hash covers these four fields in exactly this order and spelling; changing
             // either changes the signature.
             var string1 = $"jsapi_ticket={jsapiTicket}&noncestr={result.NonceStr}&timestamp={result.TimeStamp}&url={url}";
-            result.Signature = SHAProvider.Sha1(string1);
+            result.Signature = SHAProvider.Sha1(string1).ToLower();
             return result;
         }
 

@@ -39,8 +39,8 @@ namespace Jalrano.WXWork
             {
                 throw new System.ArgumentException(" WorkConfig is null ");
             }
-            string AppId = STConfig.WorkConfig.CorpId;
-            string AppSecret = STConfig.WorkConfig.CorpSecret;
+            string AppId = config.CorpId;
+            string AppSecret = config.CorpSecret;
             var client = new RestClient($"https://qyapi.weixin.qq.com/cgi-bin/gettoken?corpid={AppId}&corpsecret={AppSecret}");
             // -1 sets no time limit, so the token request waits for as long as the server takes.
             client.Timeout = -1;

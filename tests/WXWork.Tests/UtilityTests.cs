@@ -108,8 +108,8 @@ namespace WXWork.Tests
         {
             var result = JSSDKHelper.GetJsSdkUiPackage("TICKET", "ww1", "1000002", "http://mp.example/");
             Assert.Matches("^[0-9a-zA-Z]{16}$", result.NonceStr);
-            Assert.InRange(DateTime.Now - UnixTimeUtil.UnixToDt(result.TimeStamp, 2), TimeSpan.Zero, TimeSpan.FromMinutes(1));
-            Assert.Equal(Sha1Hex($"jsapi_ticket=TICKET&noncestr={result.NonceStr}&timestamp={result.TimeStamp}&url=http://mp.example/"), result.Signature);
+            Assert.InRange(DateTime.Now - UnixTimeUtil.UnixToDt(result.TimeStamp), TimeSpan.Zero, TimeSpan.FromMinutes(1));
+            Assert.Equal(Sha1Hex($"jsapi_ticket=TICKET&noncestr={result.NonceStr}&timestamp={result.TimeStamp}&url=http://mp.example/").ToLower(), result.Signature);
         }
     }
 }
