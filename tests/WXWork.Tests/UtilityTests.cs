@@ -91,7 +91,7 @@ namespace WXWork.Tests
 
         private static string Sha1Hex(string text)
         {
-            return Convert.ToHexString(SHA1.HashData(Encoding.UTF8.GetBytes(text)));
+            return Convert.ToHexStringLower(SHA1.HashData(Encoding.UTF8.GetBytes(text)));
         }
 
         [Fact]
@@ -99,7 +99,7 @@ namespace WXWork.Tests
         {
             var model = new AgentConfigModel { Corpid = "ww1", Agentid = "1000002", NonceStr = "Wm3WZYTPz0wzccnW", TimeStamp = "1414587457" };
             var result = JSSDKHelper.GetAgentJsSdkUiPackage("TICKET", model, "http://mp.example/page?x=1");
-            Assert.Equal(Sha1Hex("jsapi_ticket=TICKET&noncestr=Wm3WZYTPz0wzccnW&timestamp=1414587457&url=http://mp.example/page?x=1").ToLower(), result.Signature);
+            Assert.Equal(Sha1Hex("jsapi_ticket=TICKET&noncestr=Wm3WZYTPz0wzccnW&timestamp=1414587457&url=http://mp.example/page?x=1"), result.Signature);
             Assert.Equal(new[] { "ww1", "1000002", "Wm3WZYTPz0wzccnW", "1414587457" }, new[] { result.Corpid, result.Agentid, result.NonceStr, result.TimeStamp });
         }
 
@@ -109,7 +109,7 @@ namespace WXWork.Tests
             var result = JSSDKHelper.GetJsSdkUiPackage("TICKET", "ww1", "1000002", "http://mp.example/");
             Assert.Matches("^[0-9a-zA-Z]{16}$", result.NonceStr);
             Assert.InRange(DateTime.Now - UnixTimeUtil.UnixToDt(result.TimeStamp), TimeSpan.Zero, TimeSpan.FromMinutes(1));
-            Assert.Equal(Sha1Hex($"jsapi_ticket=TICKET&noncestr={result.NonceStr}&timestamp={result.TimeStamp}&url=http://mp.example/").ToLower(), result.Signature);
+            Assert.Equal(Sha1Hex($"jsapi_ticket=TICKET&noncestr={result.NonceStr}&timestamp={result.TimeStamp}&url=http://mp.example/"), result.Signature);
         }
     }
 }
