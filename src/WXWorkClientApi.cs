@@ -39,9 +39,7 @@ namespace Jalrano.WXWork
             {
                 throw new System.ArgumentException(" WorkConfig is null ");
             }
-            string AppId = config.CorpId;
-            string AppSecret = config.CorpSecret;
-            var client = new RestClient($"https://qyapi.weixin.qq.com/cgi-bin/gettoken?corpid={AppId}&corpsecret={AppSecret}");
+            var client = new RestClient($"https://qyapi.weixin.qq.com/cgi-bin/gettoken?corpid={config.CorpId}&corpsecret={config.CorpSecret}");
             // -1 sets no time limit, so the token request waits for as long as the server takes.
             client.Timeout = -1;
             var request = new RestRequest(Method.GET);
@@ -70,13 +68,11 @@ namespace Jalrano.WXWork
             if (response.ErrorException != null)
             {
                 const string message = "Error retrieving response.  Check inner details for more info.";
-                var ee = new ApplicationException(message, response.ErrorException);
-                throw ee;
+                throw new ApplicationException(message, response.ErrorException);
             }
             // Newtonsoft reads the raw body rather than RestSharp's own Data, so the Json
             // attributes on the models govern the field mapping.
-            var u = JsonConvert.DeserializeObject<T>(response.Content);
-            return u;
+            return JsonConvert.DeserializeObject<T>(response.Content);
         }
 
         /// <summary>
