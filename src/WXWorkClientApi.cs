@@ -240,13 +240,13 @@ namespace Jalrano.WXWork
         /// <summary>
         /// 获取客户群列表
         /// </summary>
-        public GroupChatListResultModel GroupChatList(GroupChatListParamsModel Pames = null)
+        public GroupChatListResultModel GroupChatList(GroupChatListParamsModel paramsModel = null)
         {
             var request = new RestRequest("externalcontact/groupchat/list", Method.POST);
             // With no parameters the POST goes out with no body at all.
-            if (Pames != null)
+            if (paramsModel != null)
             {
-                request.AddParameter("application/json", Pames.ToJson(), ParameterType.RequestBody);
+                request.AddParameter("application/json", paramsModel.ToJson(), ParameterType.RequestBody);
             }
             return this.Execute<GroupChatListResultModel>(request);
         }
@@ -267,7 +267,7 @@ namespace Jalrano.WXWork
         }
 
 
-        public TagsResultModel CorpTagList(GroupChatListParamsModel Pames = null)
+        public TagsResultModel CorpTagList(GroupChatListParamsModel paramsModel = null)
         {
             var request = new RestRequest("/externalcontact/get_corp_tag_list", Method.POST);
             return this.Execute<TagsResultModel>(request);
