@@ -22,8 +22,6 @@ namespace Jalrano.WXWork
         public static AgentConfigModel GetJsSdkUiPackage(string ticket,string corpId, 
             string agentId, string url)
         {
-            var jsapiTicket = ticket;
-
             // The nonce and timestamp are created here and returned with the signature, because
             // the page must pass these same values to the SDK for the signature to match.
             var result = new AgentConfigModel
@@ -35,8 +33,8 @@ namespace Jalrano.WXWork
             };
             // The hash covers these four fields in exactly this order and spelling; changing
             // either changes the signature.
-            var string1 = $"jsapi_ticket={jsapiTicket}&noncestr={result.NonceStr}&timestamp={result.TimeStamp}&url={url}";
-            result.Signature = SHAProvider.Sha1(string1).ToLower();
+            var signSource = $"jsapi_ticket={ticket}&noncestr={result.NonceStr}&timestamp={result.TimeStamp}&url={url}";
+            result.Signature = SHAProvider.Sha1(signSource).ToLower();
             return result;
         }
 
@@ -49,8 +47,6 @@ namespace Jalrano.WXWork
         /// <returns></returns>
         public static AgentConfigModel GetAgentJsSdkUiPackage(string ticket, AgentConfigModel model, string url)
         {
-            var jsapiTicket = ticket;
-
             // Copies the caller's nonce and timestamp instead of making new ones, so the signature
             // fits a configuration the page already holds.
             var result = new AgentConfigModel
@@ -60,8 +56,8 @@ namespace Jalrano.WXWork
                 NonceStr = model.NonceStr,
                 TimeStamp = model.TimeStamp
             };
-            var string1 = $"jsapi_ticket={jsapiTicket}&noncestr={result.NonceStr}&timestamp={result.TimeStamp}&url={url}";
-            result.Signature = SHAProvider.Sha1(string1).ToLower();
+            var signSource = $"jsapi_ticket={ticket}&noncestr={result.NonceStr}&timestamp={result.TimeStamp}&url={url}";
+            result.Signature = SHAProvider.Sha1(signSource).ToLower();
             return result;
         }
 
