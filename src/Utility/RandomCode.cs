@@ -32,9 +32,7 @@ namespace Jalrano.WXWork.Utility
             //为Stopwatch定义的结束方法
             watch.Stop();
             // ElapsedMilliseconds holds whole milliseconds, so 1234.9 elapsed reads as 1234.
-            double timetaken = (double)watch.ElapsedMilliseconds;
-            string timetakenstr = timetaken.ToString();//返回给页面的
-            return timetakenstr;
+            return watch.ElapsedMilliseconds.ToString();//返回给页面的
         }
 
         /// <summary>
@@ -89,15 +87,15 @@ namespace Jalrano.WXWork.Utility
 
         private static string SplicingCode(String seed, int len)
         {
-            string codeSpliceAry = "";
+            string code = "";
             for (int i = 0; i < len; i++)
             {
                 // GetInt32 returns 0 to seed.Length - 1 from a cryptographic source, so each
                 // character is uniform over the seed. A len of 0 or less returns an empty string.
                 int num = RandomNumberGenerator.GetInt32(seed.Length);
-                codeSpliceAry += seed[num].ToString();
+                code += seed[num].ToString();
             }
-            return codeSpliceAry;
+            return code;
         }
 
 
