@@ -18,12 +18,12 @@ namespace Jalrano.WXWork.Utility.SHA
             // same holds for every method here.
             if (string.IsNullOrEmpty(srcString)) return "";
 
-            using (SHA1 shaM = SHA1.Create())
+            using (SHA1 sha = SHA1.Create())
             {
                 byte[] srcBytes = Encoding.UTF8.GetBytes(srcString);
                 // BitConverter writes pairs such as AB-CD, and Replace joins them into uppercase
                 // hex; SHA1 yields 40 characters.
-                return System.BitConverter.ToString(shaM.ComputeHash(srcBytes)).Replace("-", "");
+                return System.BitConverter.ToString(sha.ComputeHash(srcBytes)).Replace("-", "");
             }
         }
 
