@@ -6,11 +6,6 @@ namespace Jalrano.WXWork
     public class STConfig
     {
         /// <summary>
-        /// 企业微信应用配置
-        /// </summary>
-        public static WorkConfig WorkConfig { get; set; }
-
-        /// <summary>
         /// 接口根地址，以 / 结尾
         /// </summary>
         public static string BaseUrl { get; set; } = "https://qyapi.weixin.qq.com/cgi-bin/";
